@@ -61,11 +61,6 @@ namespace UnityEngine
             Vector3 d = a - b;
             return (float)System.Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
-
-        public override string ToString()
-        {
-            return $"({this.x:0.00}, {this.y:0.00}, {this.z:0.00})";
-        }
     }
 
     // Holds its Euler angles in degrees, which Transform.eulerAngles gives back.
