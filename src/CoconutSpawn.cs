@@ -12,9 +12,9 @@ public class CoconutSpawn : MonoBehaviour
 
     void Start()
     {
-        // The angle is passed to Cos and Sin as radians, so 30 to 149 wraps the circle several
-        // times and the launch direction is effectively random.
-        float angle = Random.Range(30, 150);
+        // An angle of 30 to 149 degrees, turned into radians for Cos and Sin, so the coconut jumps
+        // upward, to the left or the right.
+        float angle = Random.Range(30, 150) * Mathf.Deg2Rad;
         Vector3 dir = new Vector3(Mathf.Cos(angle) * jumpForce, Mathf.Sin(angle) * jumpForce,0);
 
         rb.AddForce(dir, ForceMode.Impulse);

@@ -55,9 +55,9 @@ public class PickingUp : MonoBehaviour
                 item.GetComponent<Collider>().enabled = true;
                 heldItems.Remove(item);
 
-                // As with coconuts, this angle is used as radians, so the throw direction is
-                // effectively random.
-                float angle = Random.Range(30, 150);
+                // As with coconuts, the angle is 30 to 149 degrees in radians, so the throw goes
+                // upward, to the left or the right.
+                float angle = Random.Range(30, 150) * Mathf.Deg2Rad;
                 Vector3 dir = new Vector3(Mathf.Cos(angle) * 2, Mathf.Sin(angle) * 2,0);
                 item.GetComponent<Rigidbody>().AddForce(dir, ForceMode.Impulse);
                 

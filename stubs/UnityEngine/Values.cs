@@ -91,6 +91,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Deg2Rad = (float)System.Math.PI / 180;
+
         public static float Sin(float f)
         {
             return (float)System.Math.Sin(f);
