@@ -38,13 +38,14 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Live<Rigidbody>().Where(b => !b.isKinematic))
             {
+                bool falling = body.transform.position.y > 0;
                 body.velocity.y -= Gravity * deltaTime;
                 Vector3 next = body.transform.position + body.velocity * deltaTime;
                 if (next.y <= 0)
                 {
-                    // It comes to rest on the ground.
+                    // A falling body comes to rest on the ground; one on it keeps its sideways speed.
                     next.y = 0;
-                    body.velocity = Vector3.zero;
+                    body.velocity = falling ? Vector3.zero : new Vector3(body.velocity.x, 0, body.velocity.z);
                 }
                 body.transform.position = next;
             }

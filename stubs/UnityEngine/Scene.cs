@@ -126,9 +126,10 @@ namespace UnityEngine
             }
         }
 
+        // Newest objects first, so children hear a message before their parents.
         static void Send(string message)
         {
-            foreach (MonoBehaviour script in live.ToList().SelectMany(o => o.components).OfType<MonoBehaviour>())
+            foreach (MonoBehaviour script in live.AsEnumerable().Reverse().ToList().SelectMany(o => o.components).OfType<MonoBehaviour>())
             {
                 if (!script.enabled || !script.gameObject.live)
                 {
