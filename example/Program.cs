@@ -142,20 +142,21 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            List<string> words = line.ToLower().Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
+            string[] words = line.ToLower().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int frames = 1;
-            if (words.Count > 1 && int.TryParse(words[^1], out int count) && count > 0)
+            if (words.Length > 1 && int.TryParse(words[^1], out int count) && count > 0)
             {
                 frames = count;
-                words.RemoveAt(words.Count - 1);
+                words = words[..^1];
             }
-            KeyCode? key = words.SequenceEqual(new[] { "space" }) ? KeyCode.Space : words.SequenceEqual(new[] { "shift" }) ? KeyCode.LeftShift : null;
-            if (words.SequenceEqual(new[] { "map" }))
+            string command = string.Join(" ", words);
+            KeyCode? key = command == "space" ? KeyCode.Space : command == "shift" ? KeyCode.LeftShift : null;
+            if (command == "map")
             {
                 Console.WriteLine(Map());
                 continue;
             }
-            if (key == null && !words.SequenceEqual(new[] { "wait" }) && (words.Count == 0 || !words.All(Directions.ContainsKey)))
+            if (key == null && command != "wait" && (words.Length == 0 || !words.All(Directions.ContainsKey)))
             {
                 Console.WriteLine(Usage);
                 continue;
@@ -189,14 +190,10 @@ public static class Program
             + $"countdown={scene.countdown.fillAmount:0.00} {state} crafted=[{string.Join(", ", crafted)}]";
     }
 
-    // The island from -10 to 10, a unit a cell, north up; the crafting spot is drawn first and the player last, on top.
+    // The island from -10 to 10, a unit a cell, north up; the player on top, the crafting spot below all.
     static string Map()
     {
-        char[,] grid = new char[21, 21];
-        for (int i = 0; i < 21 * 21; i++)
-        {
-            grid[i / 21, i % 21] = '.';
-        }
+        char[][] grid = Enumerable.Range(0, 21).Select(_ => new string('.', 21).ToCharArray()).ToArray();
         foreach (GameObject o in Scene.objects.OrderBy(o => o.tag == "Player" ? 2 : o.GetComponent<Crafting>() ? 0 : 1))
         {
             char letter = o.tag == "Player" ? 'P'
@@ -209,10 +206,9 @@ public static class Program
             int row = 10 - (int)Math.Round(o.transform.position.z);
             if (letter != ' ' && x >= 0 && x <= 20 && row >= 0 && row <= 20)
             {
-                grid[row, x] = letter;
+                grid[row][x] = letter;
             }
         }
-        string rows = string.Join("\n", Enumerable.Range(0, 21).Select(r => new string(Enumerable.Range(0, 21).Select(c => grid[r, c]).ToArray())));
-        return rows + "\nP player  T tree  c coconut  w wood  l leaves  s sand  h shell  r rocks  # crafting spot  0-3 crafted";
+        return string.Join("\n", grid.Select(row => new string(row))) + "\nP player  T tree  c coconut  w wood  l leaves  s sand  h shell  r rocks  # crafting spot  0-3 crafted";
     }
 }
