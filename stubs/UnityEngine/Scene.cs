@@ -1,6 +1,5 @@
 // A stand-in for the Unity engine: what the engine does for a host, which lays out a scene and
 // plays it frame by frame. Messages go by name to the scripts' methods, private ones included.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -91,20 +90,7 @@ namespace UnityEngine
 
         static object CopyValue(object value, Dictionary<Object, Object> copies)
         {
-            if (value is Object reference)
-            {
-                return copies.TryGetValue(reference, out Object copy) ? copy : reference;
-            }
-            if (value is Array array)
-            {
-                Array copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++)
-                {
-                    copy.SetValue(CopyValue(copy.GetValue(i), copies), i);
-                }
-                return copy;
-            }
-            return value;
+            return value is Object reference && copies.TryGetValue(reference, out Object copy) ? copy : value;
         }
 
         static IEnumerable<GameObject> Hierarchy(GameObject root)
